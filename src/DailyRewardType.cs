@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Kinds of daily reward.
+/// </summary>
+public enum DailyRewardType
+{
+    none,
+    rad
+};

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// The name field hides UnityEngine.Object.name, so the asset name and this display name can
+/// differ.
+/// </summary>
+[CreateAssetMenu]
+public class MonsterData : ScriptableObject
+{
+
+    public string name = "New Monster";
+    public Sprite[] uiIcons = new Sprite[11];
+    public int starsToUnlock;
+    
+    /// <summary>
+    /// uiIcons is indexed by (int)UIPlace and holds 11 slots by default.
+    /// </summary>
+    public Sprite GetSprite(UIPlace place)
+    {
+        return uiIcons[(int)place];
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+
+public struct PersistentMonsterData
+{
+    public bool unlocked;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Window with no behaviour of its own beyond UIBaseWindow.
+/// </summary>
+public class UINoVideo : UIBaseWindow
+{
+}
