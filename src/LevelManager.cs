@@ -1,4 +1,5 @@
 using UnityEngine;
+using PritaLor;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -243,7 +244,7 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Tasks of type Undefined are ignored, so a level with no other tasks counts as done. The
+    /// Tasks of type None are ignored, so a level with no other tasks counts as done. The
     /// threshold used depends on the current mode.
     /// </summary>
     public bool IsLevelTasksDone()
@@ -252,7 +253,7 @@ public class LevelManager : MonoBehaviour
         foreach (var task in level.tasks)
         {
             var type = task.type;
-            if (type == LevelTaskType.Undefined)
+            if (type == LevelTaskType.None)
             {
                 continue;
             }

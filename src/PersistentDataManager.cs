@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using PritaLor;
 using UnityEngine.Analytics;
 
 /// <summary>

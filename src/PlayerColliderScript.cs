@@ -121,6 +121,17 @@ public class PlayerColliderScript : MonoBehaviour
             }
         }
 
+        // Fire breath time runs down the same way; steering and breathing wait for it to reach 0
+        if (firebreathTime > 0f)
+        {
+            firebreathTime -= Time.deltaTime;
+
+            if (firebreathTime < 0f)
+            {
+                firebreathTime = 0f;
+            }
+        }
+
         m_Animator.SetBool("IsAttacking", m_IsAttacking);
         m_Animator.SetFloat("RageTime", rageTime);
 

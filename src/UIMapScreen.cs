@@ -95,8 +95,9 @@ public class UIMapScreen : MonoBehaviour
                     break;
                 }
 
-                // Unlocking uses totalStars from the last UpdateStars, which must run first.
-                bool unlocked = LevelManager.Instance.levels[index].unlockStarsCost <= totalStars;
+                // Unlocking uses totalStars from the last UpdateStars, which must run first. A level
+                // saved as unlocked (coins, video or Continue) stays unlocked.
+                bool unlocked = levelData[index].unlocked || LevelManager.Instance.levels[index].unlockStarsCost <= totalStars;
                 widget.imgLock.SetActive(!unlocked);
 
                 // The exclamation mark shows when a level newly meets its star cost.
@@ -110,8 +111,7 @@ public class UIMapScreen : MonoBehaviour
                     widget.exclamationIcon.SetActive(false);
                 }
 
-                // Saved unlock state is overwritten by the star rule here, also to false, but is
-                // not saved.
+                // A level newly meeting its star cost is marked unlocked here, but is not saved.
                 levelData[index].unlocked = unlocked;
                 // Four task stars per mode; the enemy star comes next, so five per mode at most.
                 for (int i = 0; i < 4; ++i)

@@ -98,19 +98,19 @@ public class UITimerController : MonoBehaviour
 
     void DoUpdateTimer()
     {
-        if (isSimplifiedNoTimer)
-        {
-            if (LevelManager.Instance.IsLevelTasksDone())
-            {
-                // This zero is overwritten a few lines below by the elapsed-time value.
-                timerTime = 0.0f;
-            }
-        }
-
         float t = Time.time - m_StartTime;
 
         // Elapsed time comes from Time.time, so it pauses only while the time scale is 0.
         timerTime = LevelTime - t;
+
+        // A simplified level ends as soon as its tasks are done.
+        if (isSimplifiedNoTimer)
+        {
+            if (LevelManager.Instance.IsLevelTasksDone())
+            {
+                timerTime = 0.0f;
+            }
+        }
 
         UpdateTimerText(timerTime);
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PritaLor;
 
 /// <summary>
 /// Scene singleton with upgrade tables and the current value of each upgrade.
