@@ -15,8 +15,9 @@ public class UIUpgradeScreen : UIBaseWindow
     
     public override void Show()
     {
-        RefreshWidgets();
+        // Shown first: RefreshWidgets skips the widgets of a hidden window.
         base.Show();
+        RefreshWidgets();
         // Restores normal time in case the screen opens while the game is paused.
         Time.timeScale = 1;
     }
