@@ -247,7 +247,7 @@ internal static class LevelScene
         win._uILevelTaskText = tasks;
         Labels(w, "RestartButton", "重新开始", "MenuButton", "菜单", "ContinueButton", "继续", "DoubleButton", "双倍奖励");
         UIIngameLose lose = End<UIIngameLose>(canvas, "WindowLose", "失败");
-        Label("ResumeButton", End<UIIngamePause>(canvas, "WindowPause", "暂停").gameObject, "继续");
+        Label("ResumeButton", Window<UIIngamePause>("WindowPause", canvas, "暂停").gameObject, "继续");
 
         UIIngameShop shop = ui.uiShop = Window<UIIngameShop>("WindowShop", canvas, "商店");
         shop.coinsText = Label("ShopCoins", shop.gameObject, "");
@@ -259,7 +259,7 @@ internal static class LevelScene
         shop.windowNoCoins = Window<UIWindowNoCoins>("WindowNoCoins", canvas, "金币不足");
         shop.windowNoCoins.windowShop = shop;
         UIWindowWatchReward watch = ui.windowWatchAD = Window<UIWindowWatchReward>("WindowWatchAD", canvas, "火焰用完了");
-        watch.bNum = Label("BreathCount", watch.gameObject, "");
+        watch.bNum = ui.fireBreathButton.GetComponentInChildren<Text>();
         watch.askUI = Label("AskWatch", watch.gameObject, "观看视频获得 +1 火焰").gameObject;
         watch.continueUI = Label("ContinueWatch", watch.gameObject, "继续").gameObject;
         ui.windowNoVideo = Window<UINoVideo>("WindowNoVideo", canvas, "没有视频");
