@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,9 +45,9 @@ public abstract class GameTest : IDisposable
         return line == null ? null : line.Substring(line.IndexOf(": ") + 2);
     }
 
-    protected string SavedState()
+    protected JObject Saved()
     {
-        return File.ReadAllText(Path.Combine(folder, "state.json"));
+        return JObject.Parse(File.ReadAllText(Path.Combine(folder, "state.json")));
     }
 
     public void Dispose()

@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Text.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,8 +43,6 @@ public abstract class LevelTestBase : GameTest
         Do(command);
         return Monster.forward.x - x;
     }
-
-    protected JsonElement Saved => JsonDocument.Parse(SavedState()).RootElement;
 
     protected static int Count(string prefix) => Engine.SceneObjects().Count(g => g.name.StartsWith(prefix));
 
@@ -231,7 +229,7 @@ public class LevelJobTests : LevelTestBase
         Do("WindowWatchAD OnWatchClick", "WindowWatchAD Add1Video_CallBack");
         Assert.Equal("Add1Video", Engine.AndroidCalls.Last());
         Assert.Null(Shown("WindowWatchAD/Title"));
-        Assert.Equal(1, Saved.GetProperty("firebreathCount").GetInt32());
+        Assert.Equal(1, (int)Saved()["firebreathCount"]);
         Assert.Equal("1", Shown("FireBreathButtonIcon/Count"));
         Do("key E");
         Assert.Equal("FireBreath", State("Monster0"));
@@ -300,15 +298,15 @@ public class LevelJobTests : LevelTestBase
         Assert.Equal("能量收集: 27", Shown("RadText"));
         Assert.Equal("总计: 827", Shown("TotalText"));
         Assert.Equal("2354", Shown("CoinsText"));
-        Assert.Equal(2354, Saved.GetProperty("coinCount").GetInt32());
-        JsonElement level1 = Saved.GetProperty("levelData")[0];
-        Assert.Equal("[true,true,true,false,false]", level1.GetProperty("starsEarned").GetRawText());
-        Assert.True(level1.GetProperty("enemyStarEarned").GetBoolean());
+        Assert.Equal(2354, (int)Saved()["coinCount"]);
+        JToken level1 = Saved()["levelData"][0];
+        Assert.Equal("[true,true,true,false,false]", level1["starsEarned"].ToString(Newtonsoft.Json.Formatting.None));
+        Assert.True((bool)level1["enemyStarEarned"]);
         Do("WindowWin OnRewardedVideoFinished");
-        Assert.Equal(2354 + 827, Saved.GetProperty("coinCount").GetInt32());
+        Assert.Equal(2354 + 827, (int)Saved()["coinCount"]);
         Do("WindowWin OnContinue", "wait 0.1");
         Assert.Equal("Level2", Engine.CurrentScene);
-        Assert.True(Saved.GetProperty("levelData")[1].GetProperty("unlocked").GetBoolean());
+        Assert.True((bool)Saved()["levelData"][1]["unlocked"]);
         Assert.Equal("摧毁 3 建筑物", Shown("TaskText"));
     }
 
@@ -352,8 +350,8 @@ public class LevelJobTests : LevelTestBase
         Assert.Null(Shown("WindowShop/Title"));
         Assert.Equal("6", Shown("RageButtonIcon/Count"));
         Assert.Equal("增加了 +5 愤怒冲击", Shown("WindowInfoText"));
-        Assert.Equal(500, Saved.GetProperty("coinCount").GetInt32());
-        Assert.Equal(6, Saved.GetProperty("rageCount").GetInt32());
+        Assert.Equal(500, (int)Saved()["coinCount"]);
+        Assert.Equal(6, (int)Saved()["rageCount"]);
         Do("WindowShop Show", "WindowShop Buy5Rage");
         Assert.Equal("金币不足", Shown("WindowNoCoins/Title"));
         Assert.Equal("ShowAD", Engine.AndroidCalls.Last());

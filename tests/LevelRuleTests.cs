@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Text.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -59,9 +59,9 @@ public class LevelRuleTests : LevelTestBase
         Assert.Equal("额外奖励: 0", Shown("BonusText"));
         Assert.Equal("能量收集: 1", Shown("RadText"));
         Assert.Equal($"总计: {reward + 1}", Shown("TotalText"));
-        Assert.Equal(1502 + reward, Saved.GetProperty("coinCount").GetInt32());
+        Assert.Equal(1502 + reward, (int)Saved()["coinCount"]);
         string stars = mode == "LevelStart" ? "starsEarned" : "starsEarnedHM1";
-        Assert.Equal(reward > 0, Saved.GetProperty("levelData")[0].GetProperty(stars)[0].GetBoolean());
+        Assert.Equal(reward > 0, (bool)Saved()["levelData"][0][stars][0]);
     }
 
     /// <summary>
@@ -78,10 +78,10 @@ public class LevelRuleTests : LevelTestBase
         Assert.Equal(4, Rows().Count(r => r == "★"));
         Assert.Equal("额外奖励: " + bonus, Shown("BonusText"));
         Assert.Equal("总计: " + total, Shown("TotalText"));
-        JsonElement level1 = Saved.GetProperty("levelData")[0];
-        Assert.Equal("[true,true,true,false,false]", level1.GetProperty("starsEarned" + stars).GetRawText());
-        Assert.True(level1.GetProperty("enemyStarEarned" + stars).GetBoolean());
-        Assert.False(level1.GetProperty("starsEarned")[0].GetBoolean());
+        JToken level1 = Saved()["levelData"][0];
+        Assert.Equal("[true,true,true,false,false]", level1["starsEarned" + stars].ToString(Newtonsoft.Json.Formatting.None));
+        Assert.True((bool)level1["enemyStarEarned" + stars]);
+        Assert.False((bool)level1["starsEarned"][0]);
     }
 
     /// <summary>

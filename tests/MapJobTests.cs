@@ -11,8 +11,6 @@ using Xunit;
 /// </summary>
 public abstract class MapTest : GameTest
 {
-    protected JObject Saved() => JObject.Parse(SavedState());
-
     /// <summary>
     /// Changes the saved state and launches again, as a player with that save would.
     /// </summary>
