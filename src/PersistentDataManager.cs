@@ -95,6 +95,25 @@ public class PersistentDataManager : MonoBehaviour
         Array.Resize(ref levelData, levels.Length);
         Array.Resize(ref persistentMonsterData, gameManager.monsterData.Length);
 
+        // Older saves may lack star arrays; each is filled with five false slots so the star loops
+        // can index them.
+        // This runs after the resize, so padded entries get them too.
+        for (int i = 0; i < levelData.Length; i++)
+        {
+            if (levelData[i].starsEarned == null)
+            {
+                levelData[i].starsEarned = new bool[5];
+            }
+            if (levelData[i].starsEarnedHM1 == null)
+            {
+                levelData[i].starsEarnedHM1 = new bool[5];
+            }
+            if (levelData[i].starsEarnedHM2 == null)
+            {
+                levelData[i].starsEarnedHM2 = new bool[5];
+            }
+        }
+
         // The file exists only after Save, and nothing here saves, so these defaults are reapplied
         // on every start until Save runs.
         if (IsDataSaved() == false) //first launch
@@ -184,24 +203,6 @@ public class PersistentDataManager : MonoBehaviour
             catch (Exception)
             {
                 Debug.Log("Persistent data corrupted");
-            }
-        }
-
-        // Older saves may lack star arrays; each is filled with five false slots so the star loops
-        // can index them.
-        for (int i = 0; i < levelData.Length; i++)
-        {
-            if (levelData[i].starsEarned == null)
-            {
-                levelData[i].starsEarned = new bool[5];
-            }
-            if (levelData[i].starsEarnedHM1 == null)
-            {
-                levelData[i].starsEarnedHM1 = new bool[5];
-            }
-            if (levelData[i].starsEarnedHM2 == null)
-            {
-                levelData[i].starsEarnedHM2 = new bool[5];
             }
         }
 

@@ -114,13 +114,38 @@ public class MapRuleTests : MapTest
     }
 
     /// <summary>
-    /// A state.json that cannot be read is logged as corrupted.
+    /// An older save with fewer levels and no star arrays is padded with locked levels that have stars to show.
     /// </summary>
     [Fact]
-    public void CorruptedSaveIsLogged()
+    public void OlderSaveIsPaddedWithLockedLevels()
+    {
+        File.WriteAllText(Path.Combine(folder, "state.json"), "{\"coinCount\":700,\"levelData\":[{\"unlocked\":true},{\"unlocked\":true}]}");
+        Boot();
+        Assert.Equal("700", Shown("CashText"));
+        Assert.Equal(new[] { null, null, "6" }, new[] { "Lock1", "Lock2", "StarsNeeded3" }.Select(Shown));
+        Assert.Equal(0, ShownUnder("MapScreen/LevelScroller/LevelButton3/Stars"));
+        Assert.Null(Shown("CheatButton"));
+        Do("LevelButton2 OnClick");
+        Assert.Equal("开始关卡", Shown("WindowPlay/Title"));
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
+    }
+
+    /// <summary>
+    /// A state.json that cannot be read is logged as corrupted; the game starts from empty data,
+    /// plays level 1 and writes a readable save with its stars.
+    /// </summary>
+    [Fact]
+    public void CorruptedSaveStartsFromEmptyDataAndIsWrittenAgain()
     {
         File.WriteAllText(Path.Combine(folder, "state.json"), "{not json");
         Boot();
         Assert.Contains("Persistent data corrupted", Engine.Logs);
+        Assert.Equal("0", Shown("CashText"));
+        Assert.Equal(new[] { null, "锁定", "锁定" }, new[] { "Lock1", "Lock2", "Lock3" }.Select(Shown));
+        Assert.DoesNotContain("/Window", Game.Command("show"));
+        Do("LevelButton1 OnClick", "WindowPlay LevelStart", "wait 70");
+        Assert.Equal("胜利!", Shown("WindowWinWon"));
+        Assert.True((bool)Saved()["levelData"][0]["starsEarned"][0]);
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
     }
 }
