@@ -184,14 +184,14 @@ internal static class LevelScene
         Add<CarRandomizer>(go).carPrefabs = cars;
     }
 
-    // An enemy of the wave; given a bullet, it has a turbo laser that fires at a building near it.
+    // An enemy of the wave; given a bullet, it has a turbo laser on its corner toward the street that fires at a building near it.
     static void Enemy(GameObject wave, string name, Vector3 position, GameObject bullet)
     {
         GameObject go = Box(Obj(name, wave, position), 3f, 2f, 3f);
         Utility(go, LevelTaskType.敌人, 50, "Enemy_Destroy");
         if (bullet != null)
         {
-            Add<TurboLaser>(Obj("TurboLaser", go, position + Vector3.up)).shot = bullet;
+            Add<TurboLaser>(Obj("TurboLaser", go, position + new Vector3(1f, 1f, -1f))).shot = bullet;
         }
     }
 

@@ -87,9 +87,9 @@ internal static class Scenes
     internal static Sprite[] Sprites(string prefix, int count) =>
         Enumerable.Range(0, count).Select(i => new Sprite { name = prefix + i }).ToArray();
 
-    // Four stars (each a "★" text) under the parent.
+    // Five stars (each a "★" text) under the parent: the enemy star, then four task stars.
     internal static GameObject[] Stars(GameObject parent) =>
-        Enumerable.Range(1, 4).Select(i => Label("Star" + i, parent, "★").gameObject).ToArray();
+        Enumerable.Range(1, 5).Select(i => Label("Star" + i, parent, "★").gameObject).ToArray();
 
     // A tab selector with a rage tab and a cash tab (toggles in a group wired to RefreshTab), and their panels.
     internal static UITabSelectorWidget Tabs(GameObject shop, out GameObject ragePanel, out GameObject cashPanel)

@@ -9,14 +9,14 @@ public class ApcLandingPlatform : MonoBehaviour
     public void OnLanded()
     {
         // Removes the shute first, then each engine rises 10 units above the platform over 2 to 4
-        // seconds.
+        // seconds and is removed.
         Destroy(shute);
 
         foreach (GameObject engine in engines)
         {
             engine.transform
                 .DOMoveY(transform.position.y + 10.0f, Random.Range(2.0f, 4.0f))
-                .OnComplete(() => Destroy(this));
+                .OnComplete(() => Destroy(engine));
         }
 	}
 }

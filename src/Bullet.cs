@@ -10,8 +10,8 @@ public class Bullet : MonoBehaviour
 
     void Update()
     {
-        // The speed is in units per second, scaled by frame time.
-        transform.Translate(transform.forward * Time.deltaTime * speed);
+        // Moves along its own forward (Translate is in local space), in units per second.
+        transform.Translate(Vector3.forward * Time.deltaTime * speed);
     }
 
     void OnTriggerEnter(Collider other) {

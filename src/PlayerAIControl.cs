@@ -72,6 +72,7 @@ public class PlayerAIControl : MonoBehaviour
     void FollowTarget()
     {
         Vector3 targetDirectionFlat = (target.transform.position - transform.position).normalized;
+        targetDirectionFlat.y = 0f;
 
         // Positive angles are to the right around world up.
         angle = Vector3.SignedAngle(transform.forward, targetDirectionFlat, Vector3.up);

@@ -49,6 +49,7 @@ public class PlayerCharacterControl : MonoBehaviour
         {
             Debug.Log("going back " + m_ForwardAmount.ToString());
             m_ForwardAmount = 0;
+            move.z = 0f;
         }
 
 

@@ -377,7 +377,8 @@ public class PlayerColliderScript : MonoBehaviour
     public void UpdateHP()
     {
         uiController.hpBar.fillAmount = hpAmount / hpMax;
-        // Red overrides yellow below 0.15.
+        // White from half up; red overrides yellow below 0.15.
+        uiController.hpText.color = Color.white;
         if (uiController.hpBar.fillAmount < 0.5f)
         {
             uiController.hpText.color = Color.yellow;

@@ -47,7 +47,7 @@ public class PlayerRageEmission : MonoBehaviour
                 {
                     // Ramps toward the real rage value over about preIgnitionTime/delay ticks, 20
                     // ticks with the defaults of 2 and 0.1.
-                    currentRageTime = Mathf.Lerp((preIgnitionTime - ignitionTime) / preIgnitionTime, currentRageTime, preIgnitionTime - ignitionTime);
+                    currentRageTime = Mathf.Lerp((preIgnitionTime - ignitionTime) / preIgnitionTime, currentRageTime, (preIgnitionTime - ignitionTime) / preIgnitionTime);
                     ignitionTime -= delay;
                 }
 

@@ -41,7 +41,7 @@ public class TurboLaser : MonoBehaviour
                     if ((hitColliders[i].gameObject.tag == "Building") && (hitColliders[i].gameObject.GetComponent<BuildingController>().IsAlive()))
                     {
                         target = hitColliders[i].gameObject;
-                        transform.LookAt(hitColliders[i].gameObject.GetComponent<BoxCollider>().center);
+                        transform.LookAt(hitColliders[i].transform.TransformPoint(hitColliders[i].gameObject.GetComponent<BoxCollider>().center));
                         break;
                     }
                 }

@@ -20,11 +20,6 @@ public class UIIngameEnd : UIBaseWindow
     void OnLevelFinish(bool hasWon)
     {
         print("zzzzzzzzz");
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
-        {
-            jo.Call("ShowAD");
-        }
         PersistentDataManager.Instance.Save();
         // The skip flag is consumed here, so it affects exactly one finish.
         if (skipInterstitialOnce)
@@ -32,6 +27,11 @@ public class UIIngameEnd : UIBaseWindow
             Debug.Log("Interstitial skipped");
             skipInterstitialOnce = false;
             return;
+        }
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            jo.Call("ShowAD");
         }
         float rnd = Random.Range(0f, 1f);
     }

@@ -88,11 +88,11 @@ public class UIMapScreen : MonoBehaviour
                 int starsHM1 = 0;
                 int starsHM2 = 0;
 
-                // Stops at the first bad index, so later buttons are not updated.
+                // A bad index skips that button; later buttons are still updated.
                 if (index < 0 || index >= levelData.Length)
                 {
                     Debug.LogWarning("No level data found for " + index);
-                    break;
+                    continue;
                 }
 
                 // Unlocking uses totalStars from the last UpdateStars, which must run first. A level
@@ -144,12 +144,11 @@ public class UIMapScreen : MonoBehaviour
 
                 for (int i = 0; i < 4; ++i)
                 {
-                    // Slot 0 of each tier holds the enemy star, and task stars fill slots 3..0 in
-                    // reverse. Slot 0 is then set by the enemy star. These lines have no null
-                    // check, unlike the count above.
-                    widget.starsTier1[3 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarned[i]);
-                    widget.starsTier2[3 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarnedHM1[i]);
-                    widget.starsTier3[3 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarnedHM2[i]);
+                    // Slot 0 of each tier holds the enemy star, and task stars fill slots 4..1 in
+                    // reverse. These lines have no null check, unlike the count above.
+                    widget.starsTier1[4 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarned[i]);
+                    widget.starsTier2[4 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarnedHM1[i]);
+                    widget.starsTier3[4 - i].SetActive(PersistentDataManager.Instance.levelData[index].starsEarnedHM2[i]);
                 }
                 widget.starsTier1[0].SetActive(PersistentDataManager.Instance.levelData[index].enemyStarEarned);
                 widget.starsTier2[0].SetActive(PersistentDataManager.Instance.levelData[index].enemyStarEarnedHM1);

@@ -112,13 +112,12 @@ public class UIWindowPlay : UIBaseWindow
     {
         for (int i = 0; i < 4; i++)
         {
-            // Star arrays are filled in reverse, with task star i at 3 - i.
-            starsTier1[3 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarned[i]);
-            starsTier2[3 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarnedHM1[i]);
-            starsTier3[3 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarnedHM2[i]);
+            // Star arrays are filled in reverse, with task star i at 4 - i.
+            starsTier1[4 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarned[i]);
+            starsTier2[4 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarnedHM1[i]);
+            starsTier3[4 - i].SetActive(PersistentDataManager.Instance.levelData[Id].starsEarnedHM2[i]);
         }
-        // Element 0 is then overwritten by the enemy star, so task star 3 is never shown on its
-        // own.
+        // Element 0 holds the enemy star.
         starsTier1[0].SetActive(PersistentDataManager.Instance.levelData[Id].enemyStarEarned);
         starsTier2[0].SetActive(PersistentDataManager.Instance.levelData[Id].enemyStarEarnedHM1);
         starsTier3[0].SetActive(PersistentDataManager.Instance.levelData[Id].enemyStarEarnedHM2);

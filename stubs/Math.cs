@@ -37,6 +37,9 @@ namespace UnityEngine
         /// <summary>(0, 1, 0).</summary>
         public static Vector3 up => new Vector3(0f, 1f, 0f);
 
+        /// <summary>(0, 0, 1).</summary>
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
+
         /// <summary>(0, -1, 0).</summary>
         public static Vector3 down => new Vector3(0f, -1f, 0f);
 

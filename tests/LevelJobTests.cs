@@ -236,18 +236,23 @@ public class LevelJobTests : LevelTestBase
     }
 
     /// <summary>
-    /// Enemy bullets hurt the monster; the health text turns yellow below half and red below 15 %; at zero the
+    /// Enemy bullets fly along their aim and hurt the monster; the health text turns yellow below half and red below 15 %; at zero the
     /// results open, lost.
     /// </summary>
     [Fact]
     public void BulletsHurtTheMonsterAndDeathOpensTheResults()
     {
         Play(2);
-        Do("wait 19.4");
-        Assert.Equal("86/100", Shown("HpText"));
-        Assert.Equal(0.86f, Engine.FindByName("HpBar").GetComponent<Image>().fillAmount, 3);
+        Do("wait 17");
+        Transform shot = Engine.SceneObjects().Last(g => g.name.StartsWith("Bullet")).transform;
+        Vector3 from = shot.position;
+        Do("wait 0.1");
+        Assert.True(Vector3.Distance(from + shot.forward * 0.4f, shot.position) < 0.01f);
+        Do("wait 3");
+        Assert.Equal("93/100", Shown("HpText"));
+        Assert.Equal(0.93f, Engine.FindByName("HpBar").GetComponent<Image>().fillAmount, 3);
         Assert.Equal(Color.white, TextColor("HpText"));
-        Do("Monster0 DoDamage 40");
+        Do("Monster0 DoDamage 45");
         Assert.Equal(Color.yellow, TextColor("HpText"));
         Do("Monster0 DoDamage 40");
         Assert.Equal(Color.red, TextColor("HpText"));
@@ -363,7 +368,7 @@ public class LevelJobTests : LevelTestBase
 
     /// <summary>
     /// The map's safe area and level scroller; in a level the random cars and container colours, the rotated rock,
-    /// the scrolling water, the landing platform, the fallen brick, the shop tabs, the monster's icons and an info
+    /// the scrolling water, the landing platform (its engines rise, then go), the fallen brick, the shop tabs, the monster's icons and an info
     /// label.
     /// </summary>
     [Fact]
@@ -393,8 +398,10 @@ public class LevelJobTests : LevelTestBase
         Assert.True(water.mainTextureOffset.y > wave + 0.5f);
         Assert.Null(Engine.FindByName("Brick"));
         Assert.Null(Engine.FindByName("Shute"));
+        Transform engine = Engine.FindByName("Engine1").transform;
         Do("wait 2.1");
-        Assert.Equal(10f, Engine.FindByName("Engine1").transform.position.y);
+        Assert.Equal(10f, engine.position.y);
+        Assert.Null(Engine.FindByName("Engine1"));
         Do("WindowShop Show", "ShopTabs ChangeTab 1");
         Assert.Equal((0.5f, 1f), (TextColor("RageTabText").a, TextColor("CashTabText").a));
         Assert.Equal((1f, 0f), (ImageColor("RageTab").a, ImageColor("CashTab").a));

@@ -77,7 +77,8 @@ public class MapJobTests : MapTest
     }
 
     /// <summary>
-    /// Five saved stars: the total, the level locks and star rows, and the monster message once.
+    /// Five saved stars (one the fourth hard 1 task star): the total, the level locks, the star rows on the map and
+    /// in the play window, and the monster message once.
     /// </summary>
     [Fact]
     public void MapShowsStarsLocksAndTheMonsterUnlockOnce()
@@ -86,7 +87,7 @@ public class MapJobTests : MapTest
         {
             s["levelData"][0]["starsEarned"] = Flags(true, true, true, false, false);
             s["levelData"][0]["enemyStarEarned"] = true;
-            s["levelData"][0]["starsEarnedHM1"] = Flags(true, false, false, false, false);
+            s["levelData"][0]["starsEarnedHM1"] = Flags(false, false, false, true, false);
         });
         Assert.Equal("5", Shown("StarsText"));
         Assert.Equal(4, ShownUnder("MapScreen/LevelScroller/LevelButton1/Stars"));
@@ -97,6 +98,8 @@ public class MapJobTests : MapTest
         Assert.Equal("新的怪兽解锁", Shown("MessageText"));
         Assert.Contains("ShowAD", Engine.AndroidCalls);
         Assert.True((bool)Saved()["persistentMonsterData"][1]["unlocked"]);
+        Do("LevelButton1 OnClick");
+        Assert.Equal(1, ShownUnder("MapScreen/WindowPlay/StarsHard1"));
 
         Boot();
         Assert.Null(Shown("MessageText"));
