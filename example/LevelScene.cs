@@ -184,7 +184,8 @@ internal static class LevelScene
         Add<CarRandomizer>(go).carPrefabs = cars;
     }
 
-    // An enemy of the wave; given a bullet, it has a turbo laser on its corner toward the street that fires at a building near it.
+    // An enemy of the wave; given a bullet, it has a turbo laser on its corner toward the street that fires at a
+    // building near it.
     static void Enemy(GameObject wave, string name, Vector3 position, GameObject bullet)
     {
         GameObject go = Box(Obj(name, wave, position), 3f, 2f, 3f);
