@@ -19,7 +19,7 @@ namespace UnityEngine
 
         internal virtual Vector3 Offset => new Vector3();
 
-        internal Vector3 WorldCenter => transform.position + transform.rotation * Offset;
+        internal Vector3 WorldCenter => transform.TransformPoint(Offset);
     }
 
     /// <summary>A sphere collider.</summary>
