@@ -34,7 +34,7 @@ public class BuildingController : MonoBehaviour
                 {
                     // Renderer.materials returns per-renderer copies, so other objects sharing
                     // these materials keep their emission.
-                    foreach (Material material in bs.buildingMesh.GetComponent<Renderer>().materials)
+                    foreach (Material material in meshRenderer.materials)
                     {
                         material.SetFloat("_EmissionStrength", 0f);
                     }
@@ -161,9 +161,8 @@ public class BuildingController : MonoBehaviour
 
     public void SpawnBonuses()
     {
-        GameObject Player = MonsterSelector.Player;
+        GameObject player = MonsterSelector.Player;
         Vector3 position = transform.position;
-        Vector3 playerPos = Player.transform.position;
 
         BoxCollider boxCollider = GetComponent<BoxCollider>();
         if (boxCollider)
@@ -177,7 +176,7 @@ public class BuildingController : MonoBehaviour
             position.y += 0.5f;
         }
 
-        GameObject bonusPrefab = Player.GetComponent<PlayerColliderScript>().radiationBonusPrefab;
+        GameObject bonusPrefab = player.GetComponent<PlayerColliderScript>().radiationBonusPrefab;
         // The int overload excludes the upper bound, so this gives 2 to 4 bonuses.
         int bonusCount = Random.Range(2, 5);
         for (int i = 0; i < bonusCount; i++)
@@ -189,8 +188,8 @@ public class BuildingController : MonoBehaviour
 
             // X and z scatter within ±1.75; y adds transform.position.y again, so a building at y
             // 0 sends them to 0.5.
-            Vector3 randomRot = position + new Vector3((Random.value - 0.5f) * spawnRadius, transform.position.y, (Random.value - 0.5f) * spawnRadius);
-            rad.transform.DOMove(randomRot, 1.5f);
+            Vector3 randomPos = position + new Vector3((Random.value - 0.5f) * spawnRadius, transform.position.y, (Random.value - 0.5f) * spawnRadius);
+            rad.transform.DOMove(randomPos, 1.5f);
         }
     }
 }

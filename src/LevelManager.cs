@@ -96,28 +96,27 @@ public class LevelManager : MonoBehaviour
         LevelDataClass.enemiesCount = 0;
         LevelDataClass.enemiesDestroyed = 0;
         var spawnPoints = GameObject.Find("EnemySpawnPoints");
-        Level li = Instance.GetCurrentLevel();
-        var ac = spawnPoints.transform.GetComponentsInChildren<EnemySpawnPoint>();
-        foreach(EnemySpawnPoint spawnPoint in ac)
+        Level level = Instance.GetCurrentLevel();
+        foreach(EnemySpawnPoint spawnPoint in spawnPoints.transform.GetComponentsInChildren<EnemySpawnPoint>())
         {
-            bool flag = false;
+            bool counted = false;
             if (spawnPoint.activeNormal)
             {//ordinary level
-                if (LevelDataClass.levelMode == LevelModeEnum.normal) flag = true;
+                if (LevelDataClass.levelMode == LevelModeEnum.normal) counted = true;
             }
             if (spawnPoint.activeHM1)
             {
-                if (LevelDataClass.levelMode == LevelModeEnum.hard1) flag = true;
+                if (LevelDataClass.levelMode == LevelModeEnum.hard1) counted = true;
             }
             // hard2 counts every spawn point whatever its activeNormal or activeHM1 flags; the day
             // and night filters below still apply.
-            if (LevelDataClass.levelMode == LevelModeEnum.hard2) flag = true;
+            if (LevelDataClass.levelMode == LevelModeEnum.hard2) counted = true;
             // These checks run last, so a point that is inactive for the level's time of day is
             // always excluded, in any mode.
-            if (li.dayTime == DayNightTime.Day & !spawnPoint.activeDay) flag = false;
-            if (li.dayTime == DayNightTime.Night & !spawnPoint.activeNight) flag = false;
+            if (level.dayTime == DayNightTime.Day & !spawnPoint.activeDay) counted = false;
+            if (level.dayTime == DayNightTime.Night & !spawnPoint.activeNight) counted = false;
 
-            if (flag)//add valid enemy
+            if (counted)//add valid enemy
             {
                 LevelDataClass.enemiesCount++;
             }
@@ -214,8 +213,8 @@ public class LevelManager : MonoBehaviour
         if (type==LevelTaskType.敌人)
         {
             var prefab = Resources.Load("Des");
-            var ask = (GameObject)Instantiate(prefab);
-            ask.transform.SetParent(GameObject.Find("Canvas").transform, false);
+            var panel = (GameObject)Instantiate(prefab);
+            panel.transform.SetParent(GameObject.Find("Canvas").transform, false);
             Debug.Log("AD");
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {

@@ -88,9 +88,9 @@ public class PersistentDataManager : MonoBehaviour
         // Needs a PritaLor.GameManager and a LevelManager already in the scene.
         PritaLor.GameManager gameManager = FindObjectOfType<PritaLor.GameManager>();
 
-        LevelManager level = FindObjectOfType<LevelManager>();
+        LevelManager levelManager = FindObjectOfType<LevelManager>();
 
-        Level[] levels = level.levels;
+        Level[] levels = levelManager.levels;
 
         Array.Resize(ref levelData, levels.Length);
         Array.Resize(ref persistentMonsterData, gameManager.monsterData.Length);
@@ -118,9 +118,9 @@ public class PersistentDataManager : MonoBehaviour
         // on every start until Save runs.
         if (IsDataSaved() == false) //first launch
         {
-            rageCount = level.initialRageCount;
-            firebreathCount = level.initialFirebreathCount;
-            coinCount = level.initialCoinCount;
+            rageCount = levelManager.initialRageCount;
+            firebreathCount = levelManager.initialFirebreathCount;
+            coinCount = levelManager.initialCoinCount;
             starterPackPurchased = false;
             soundMuted = false;
 

@@ -170,9 +170,9 @@ public class PlayerColliderScript : MonoBehaviour
         }
         else if (collision.gameObject.CompareTag("Utility"))
         {
-            UtilityController tpc = collision.gameObject.GetComponent<UtilityController>();
+            UtilityController utility = collision.gameObject.GetComponent<UtilityController>();
             // Assumes every Utility-tagged object has a UtilityController.
-            m_Score += tpc.scoreValue;
+            m_Score += utility.scoreValue;
             UpdateScore();
         }
 
@@ -345,11 +345,11 @@ public class PlayerColliderScript : MonoBehaviour
             return;
         }
 
-        Transform rageCountText = firebreathButton.transform.GetChild(0).Find("Count");
+        Transform firebreathCountText = firebreathButton.transform.GetChild(0).Find("Count");
 
-        if (rageCountText != null)
+        if (firebreathCountText != null)
         {
-            Text text = rageCountText.GetComponent<Text>();
+            Text text = firebreathCountText.GetComponent<Text>();
             text.text = "+";
             if (PersistentDataManager.Instance.firebreathCount > 0)
             {

@@ -49,9 +49,9 @@ public class SoundManager : MonoBehaviour
         for (int i = 0; i < sounds.Length; i++)
         {
             // Child names include the index so duplicate sound names stay distinct.
-            GameObject _go = new GameObject("Sound" + i + "_" + sounds[i].name, typeof(AudioSource));
-            _go.transform.SetParent(this.transform);
-            sounds[i].SetSource(_go.GetComponent<AudioSource>());
+            GameObject soundObject = new GameObject("Sound" + i + "_" + sounds[i].name, typeof(AudioSource));
+            soundObject.transform.SetParent(this.transform);
+            sounds[i].SetSource(soundObject.GetComponent<AudioSource>());
         }
     }
 

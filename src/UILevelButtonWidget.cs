@@ -42,17 +42,17 @@ public class UILevelButtonWidget : MonoBehaviour
         {
             PersistentDataManager.Instance.levelData[levelId-1].unlocked = true;
             PersistentDataManager.Instance.Save();
-            GetComponent<UILevelButtonWidget>().imgLock.SetActive(false);
+            imgLock.SetActive(false);
         }
     }
 
     public void OnClick()
     {
-        int tempLvlId = levelId - 1;
+        int levelIndex = levelId - 1;
 
-        if (PersistentDataManager.Instance.levelData[tempLvlId].unlocked)
+        if (PersistentDataManager.Instance.levelData[levelIndex].unlocked)
         {
-            windowPlay.Init(tempLvlId);
+            windowPlay.Init(levelIndex);
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
@@ -67,7 +67,7 @@ public class UILevelButtonWidget : MonoBehaviour
             {
                 // A locked level asks the host to play an unlock video and passes the 0-based
                 // index as a string.
-                jo.Call("LevelVideo", tempLvlId + string.Empty);
+                jo.Call("LevelVideo", levelIndex + string.Empty);
             }
         }
     }
@@ -79,7 +79,7 @@ public class UILevelButtonWidget : MonoBehaviour
     {
         PersistentDataManager.Instance.levelData[int.Parse(str)].unlocked = true;
         PersistentDataManager.Instance.Save();
-        GetComponent<UILevelButtonWidget>().imgLock.SetActive(false);
+        imgLock.SetActive(false);
         // Also stored in PlayerPrefs so that Update keeps the level unlocked.
         PlayerPrefs.SetInt("level" + str, 1);
     }

@@ -45,8 +45,7 @@ public class UILevelTaskText : MonoBehaviour
                 currentTaskShow = 1;
             }
 
-            GameObject widget = counters[i].imgStar;
-            widget.SetActive(
+            counters[i].imgStar.SetActive(
                 (LevelDataClass.levelMode == LevelModeEnum.normal && PersistentDataManager.Instance.levelData[LevelManager.Instance.currentLevel].starsEarned[i]) ||
                 (LevelDataClass.levelMode == LevelModeEnum.hard1 && PersistentDataManager.Instance.levelData[LevelManager.Instance.currentLevel].starsEarnedHM1[i]) ||
                 (LevelDataClass.levelMode == LevelModeEnum.hard2 && PersistentDataManager.Instance.levelData[LevelManager.Instance.currentLevel].starsEarnedHM2[i])
@@ -56,16 +55,16 @@ public class UILevelTaskText : MonoBehaviour
         UpdateValue(new int[taskTypesCount], LevelTaskType.None);
         // A level with no tasks makes the index at the end of Start fail.
         taskStringArray = new string[cLevel.tasks.Length];
-        string textStringBuilder = string.Empty;
+        string taskVerb = string.Empty;
         for (int i = 0; i < taskStringArray.Length; i++)
         {
             if (cLevel.tasks[i].type == LevelTaskType.辐射)
             {
-                textStringBuilder = "收集 ";
+                taskVerb = "收集 ";
             }
             else
             {
-                textStringBuilder = "摧毁 ";
+                taskVerb = "摧毁 ";
             }
 
             // Hard2 is checked last, so it wins over hard1. Any other mode uses the normal count.
@@ -79,7 +78,7 @@ public class UILevelTaskText : MonoBehaviour
                 taskCount = cLevel.tasks[i].countHM2;
             }
 
-            taskStringArray[i] = textStringBuilder + taskCount + " " + cLevel.tasks[i].type.ToString();
+            taskStringArray[i] = taskVerb + taskCount + " " + cLevel.tasks[i].type.ToString();
         }
 
         // currentTaskShow may be 1 for the tutorial, which needs at least two tasks.

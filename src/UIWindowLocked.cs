@@ -13,9 +13,9 @@ public class UIWindowLocked : UIBaseWindow
 
     private int Id;
 
-    public void Init (int iD)
+    public void Init (int id)
     {
-        Id = iD;
+        Id = id;
         // Id must be set before UpdateLocker and the text read levels[Id].
         Show();
         UpdateLocker();

@@ -19,9 +19,9 @@ public class UIWindowPlay : UIBaseWindow
 
     private int Id;
 
-    public void Init(int iD)
+    public void Init(int id)
     {
-        Id = iD;
+        Id = id;
         Show();
         UpdateLockers();
         UpdateStars();

@@ -122,8 +122,6 @@ public class UtilityController : MonoBehaviour
     {
         Vector3 sPos = transform.position;
 
-        Vector3 gPos = MonsterSelector.Player.transform.position;
-
         BoxCollider myBox = GetComponent<BoxCollider>();
 
         if (myBox)
@@ -142,17 +140,17 @@ public class UtilityController : MonoBehaviour
         PlayerColliderScript playerCol = MonsterSelector.Player.GetComponent<PlayerColliderScript>();
 
         // Two independent rolls; both bonuses can drop, each raised 0.6 higher to avoid overlap.
-        float rnd = Random.Range(0.0001f, 1f);
+        float rageRoll = Random.Range(0.0001f, 1f);
 
-        if (rnd <= LevelManager.Instance.rageBonusSpawnProbability)
+        if (rageRoll <= LevelManager.Instance.rageBonusSpawnProbability)
         {
             sPos.y = sPos.y + 0.6F;
             Instantiate(playerCol.rageBonusPrefab, sPos, Quaternion.identity);
         }
 
-        float rnd1 = Random.Range(0.0001f, 1f);
+        float firebreathRoll = Random.Range(0.0001f, 1f);
 
-        if (rnd1 <= LevelManager.Instance.firebreathBonusSpawnProbability)
+        if (firebreathRoll <= LevelManager.Instance.firebreathBonusSpawnProbability)
         {
             sPos.y = sPos.y + 0.6F;
             Instantiate(playerCol.fireBreathBonusPrefab, sPos, Quaternion.identity);
