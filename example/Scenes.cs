@@ -153,7 +153,7 @@ internal static class Scenes
     }
 
     static MonsterData Monster(string name, int stars) =>
-        new MonsterData { name = name, starsToUnlock = stars, uiIcons = Sprites(name + "Icon", 11) };
+        new MonsterData { name = name, starsToUnlock = stars, uiIcons = Sprites(name + "Icon", (int)UIPlace.Count) };
 
     static Level Lvl(string name, DayNightTime time, bool unlocked, int stars, int cost, float seconds, bool simplified,
         params LevelTask[] tasks) =>

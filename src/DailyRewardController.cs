@@ -63,7 +63,7 @@ public class DailyRewardController : MonoBehaviour
 				lockImage.SetActive(true);
 			}
 
-			cooldownText.text = SecondsToTimeFormat((float)(secondsLeft));
+			cooldownText.text = SecondsToTimeFormat(secondsLeft);
 		}
 		else
 		{
@@ -110,10 +110,10 @@ public class DailyRewardController : MonoBehaviour
 
 	private string SecondsToTimeFormat(float seconds)
 	{
-		string hours = Mathf.Floor((seconds / 3600)).ToString("00");
+		string hours = Mathf.Floor(seconds / 3600).ToString("00");
 		// Minutes are what remains after whole hours; 3725 s gives "01:02\n05".
-		string minutes = Mathf.Floor((seconds - Mathf.Floor((seconds / 3600))*3600) / 60).ToString("00");
-		string secs = Mathf.Floor((seconds % 60)).ToString("00");
+		string minutes = Mathf.Floor((seconds - Mathf.Floor(seconds / 3600)*3600) / 60).ToString("00");
+		string secs = Mathf.Floor(seconds % 60).ToString("00");
 
 		return String.Format("{0}:{1}\n{2}", hours, minutes,secs);
 	}

@@ -121,7 +121,7 @@ public class LevelManager : MonoBehaviour
                 LevelDataClass.enemiesCount++;
             }
         }
-        LevelDataClass.enemiesCount = LevelDataClass.enemiesCount - enemiesSubtract;
+        LevelDataClass.enemiesCount -= enemiesSubtract;
     }
 
     public void ResetRadCollected()

@@ -9,11 +9,11 @@ public class MonsterData : ScriptableObject
 {
 
     public string name = "New Monster";
-    public Sprite[] uiIcons = new Sprite[11];
+    public Sprite[] uiIcons = new Sprite[(int)UIPlace.Count];
     public int starsToUnlock;
     
     /// <summary>
-    /// uiIcons is indexed by (int)UIPlace and holds 11 slots by default.
+    /// uiIcons is indexed by (int)UIPlace and holds UIPlace.Count slots by default.
     /// </summary>
     public Sprite GetSprite(UIPlace place)
     {

@@ -86,7 +86,7 @@ public class PersistentDataManager : MonoBehaviour
     public void FillInitialData()
     {
         // Needs a PritaLor.GameManager and a LevelManager already in the scene.
-        PritaLor.GameManager gameManager = FindObjectOfType<PritaLor.GameManager>();
+        GameManager gameManager = FindObjectOfType<GameManager>();
 
         LevelManager levelManager = FindObjectOfType<LevelManager>();
 

@@ -388,7 +388,7 @@ public class PlayerColliderScript : MonoBehaviour
             uiController.hpText.color = Color.red;
         }
         // Example: 12.3 of 40 HP fills 0.31 and shows yellow "13/40".
-        uiController.hpText.text = Mathf.CeilToInt(hpAmount).ToString() + "/" + hpMax.ToString(); ;
+        uiController.hpText.text = Mathf.CeilToInt(hpAmount).ToString() + "/" + hpMax.ToString();
     }
 
     public void DoDamage(float damageValue)

@@ -66,7 +66,7 @@ public class TurboLaser : MonoBehaviour
         {
             return;
         }
-        GameObject shotInstance = Instantiate(shot) as GameObject;
+        GameObject shotInstance = Instantiate(shot);
         shotInstance.transform.position = this.transform.position;
         shotInstance.transform.rotation = this.transform.rotation;
         // Shots are destroyed after 2 seconds whatever they hit.

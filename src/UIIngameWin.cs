@@ -151,8 +151,8 @@ public class UIIngameWin : UIIngameEnd
         tasksCount++;
         UITaskStatWidget enemiesWidget = Instantiate(widgetPrefab);
         taskDescription = "击败 " + LevelDataClass.enemiesCount + " 敌人";
-        // The enemy widget always uses sprite 8 of taskImages.
-        enemiesWidget.imgTask.sprite = _uILevelTaskText.taskImages[8];
+        // The enemy widget always uses the enemy task sprite.
+        enemiesWidget.imgTask.sprite = _uILevelTaskText.taskImages[(int)LevelTaskType.敌人];
         enemiesWidget.doneImage.SetActive(false);
         enemiesWidget.taskText.color = Color.red;
         taskReward = " 0";
@@ -307,7 +307,7 @@ public class UIIngameWin : UIIngameEnd
     {
         //Bonus
         print("X2 radiation bonus!");
-        PersistentDataManager.Instance.coinCount += (rewardTotal);
+        PersistentDataManager.Instance.coinCount += rewardTotal;
         PersistentDataManager.Instance.Save();
         isRewardedVideoWatched = true;
         waitForRewardedVideoResultFlag = false;

@@ -104,7 +104,6 @@ public class UIMapScreen : MonoBehaviour
                 if (unlocked && !levelData[index].unlocked)
                 {
                     widget.exclamationIcon.SetActive(true);
-                    widget.exclamationIcon.SetActive(true);
                 }
                 else
                 {
@@ -155,7 +154,7 @@ public class UIMapScreen : MonoBehaviour
                 widget.starsTier3[0].SetActive(PersistentDataManager.Instance.levelData[index].enemyStarEarnedHM2);
 
                 widget.starsNormal.SetActive(!widget.imgLock.activeSelf);
-                widget.starsEarnedText.text = (PersistentDataManager.Instance.GetStarsCount() + "/");
+                widget.starsEarnedText.text = PersistentDataManager.Instance.GetStarsCount() + "/";
                 widget.starsNeededText.text = LevelManager.Instance.levels[index].unlockStarsCost + "";
 
                 widget.starsHM1.SetActive(false);

@@ -21,7 +21,7 @@ public class UpgradeFirebreath : UIBuyUpgradeWidget
 
         levelText.text = "等级: " + level.ToString() + "/" + prices.Length.ToString();
         if (progressImage != null)
-            progressImage.fillAmount = (float)level / (float)prices.Length;
+            progressImage.fillAmount = (float)level / prices.Length;
 
         base.RefreshWidget();
     }

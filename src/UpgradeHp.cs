@@ -21,13 +21,13 @@ public class UpgradeHp : UIBuyUpgradeWidget
 
         levelText.text = "等级: " + level.ToString() + "/" + prices.Length.ToString();
         if (progressImage != null)
-            progressImage.fillAmount = (float)level / (float)prices.Length;
+            progressImage.fillAmount = (float)level / prices.Length;
         // valuesArray needs one more entry than priceArray, since a maxed level reads
         // values[prices.Length].
         valueText.text = values[level].ToString() + " " + valueDesc;
         // Example: values 100 and 120 at levels 0 and 1 show "+ 20".
         if (level + 1 < values.Length)
-            valueAddText.text = "+ " + (values[(level + 1)] - values[level]).ToString() + " " + valueDesc;
+            valueAddText.text = "+ " + (values[level + 1] - values[level]).ToString() + " " + valueDesc;
 
         base.RefreshWidget();
     }

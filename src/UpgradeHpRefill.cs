@@ -17,7 +17,7 @@ public class UpgradeHpRefill : UIBuyUpgradeWidget
 
         levelText.text = "等级: " + PersistentDataManager.Instance.godzillaStats.hpRefillLevel.ToString() + "/" + UpgradesManager.instance.hpRefillUpgrade.priceArray.Length.ToString();
         if (progressImage != null)
-            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.hpRefillLevel / (float)UpgradesManager.instance.hpRefillUpgrade.priceArray.Length;
+            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.hpRefillLevel / UpgradesManager.instance.hpRefillUpgrade.priceArray.Length;
 
         base.RefreshWidget();
     }

@@ -20,14 +20,14 @@ public class UpgradeMagnet : UIBuyUpgradeWidget
         levelText.text = "等级: " + level.ToString() + "/" + UpgradesManager.instance.magnetUpgrade.priceArray.Length.ToString();
 
         if (progressImage != null)
-            progressImage.fillAmount = (float)level / (float)UpgradesManager.instance.magnetUpgrade.priceArray.Length;
+            progressImage.fillAmount = (float)level / UpgradesManager.instance.magnetUpgrade.priceArray.Length;
 
         // Example: start 2, max 6, four prices gives steps of 1, so level 2 shows 4.
-        float step = (float)(valueMax - valueStart) / (float)UpgradesManager.instance.magnetUpgrade.priceArray.Length;
+        float step = (float)(valueMax - valueStart) / UpgradesManager.instance.magnetUpgrade.priceArray.Length;
         valueText.text = (valueStart + step * level).ToString() + " " + valueDesc;
 
         // The same step is shown even at max level.
-        valueAddText.text = "+ " + (step).ToString() + " " + valueDesc;
+        valueAddText.text = "+ " + step.ToString() + " " + valueDesc;
 
         base.RefreshWidget();
     }

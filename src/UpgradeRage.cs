@@ -16,7 +16,7 @@ public class UpgradeRage : UIBuyUpgradeWidget
 
         levelText.text = "等级: " + PersistentDataManager.Instance.godzillaStats.rageLevel.ToString() + "/" + UpgradesManager.instance.rageUpgrade.priceArray.Length.ToString();
         if (progressImage != null)
-            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.rageLevel / (float)UpgradesManager.instance.rageUpgrade.priceArray.Length;
+            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.rageLevel / UpgradesManager.instance.rageUpgrade.priceArray.Length;
 
         base.RefreshWidget();
     }

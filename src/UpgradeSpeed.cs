@@ -21,7 +21,7 @@ public class UpgradeSpeed : UIBuyUpgradeWidget
 
         if (progressImage != null)
         {
-            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.speedLevel / (float)UpgradesManager.instance.speedUpgrade.priceArray.Length;
+            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.speedLevel / UpgradesManager.instance.speedUpgrade.priceArray.Length;
         }
 
         // Each purchased level adds an equal share of the range; e.g. start 10, max 20 and 5

@@ -20,7 +20,7 @@ public class UpgradeTimer : UIBuyUpgradeWidget
 
         if (progressImage != null)
         {
-            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.timerLevel / (float)UpgradesManager.instance.timerUpgrade.priceArray.Length;
+            progressImage.fillAmount = (float)PersistentDataManager.Instance.godzillaStats.timerLevel / UpgradesManager.instance.timerUpgrade.priceArray.Length;
         }
 
         base.RefreshWidget();
