@@ -204,7 +204,7 @@ public class LevelJobTests : LevelTestBase
 
     /// <summary>
     /// E breathes fire: one spent, steering locked, the building ahead hit; once the breath time (4.5 s) is over
-    /// the monster steers and breathes again (gap 7). With none left the watch-video window asks the host, whose
+    /// the monster steers and breathes again. With none left the watch-video window asks the host, whose
     /// Add1Video_CallBack gives one back.
     /// </summary>
     [Fact]
@@ -418,7 +418,7 @@ public class LevelJobTests : LevelTestBase
 
     /// <summary>
     /// A simplified-timer level (Level2) hides its timer and sends the wave as soon as its tasks are done, long before
-    /// its 30 s are up (gap 9).
+    /// its 30 s are up.
     /// </summary>
     [Fact]
     public void SimplifiedLevelSendsTheWaveOnceItsTasksAreDone()
