@@ -22,14 +22,14 @@ public class BonusCollector : MonoBehaviour
     }
 
 
-    void OnTriggerEnter(Collider collision)
+    void OnTriggerEnter(Collider other)
     {
-        CheckBonus(collision);
+        CheckBonus(other);
     }
 
-    void CheckBonus(Collider collision)
+    void CheckBonus(Collider other)
     {
-        if (collision.gameObject == Player)
+        if (other.gameObject == Player)
         {
             CollectBonus();
         }

@@ -10,7 +10,7 @@ public class CarColorRandomizer : MonoBehaviour
     void Start()
     {
         // Random.Range(0, 9) gives 0 to 8, so the V shift is a step of 1/8; 3 gives 0.375.
-        float RandomU = Random.Range(0, 9) / 8.0f;
+        float randomV = Random.Range(0, 9) / 8.0f;
 
         MeshFilter meshFilter = carMesh.gameObject.GetComponent<MeshFilter>();
         // Accessing meshFilter.mesh makes a copy for this car, so the shift does not change other
@@ -19,7 +19,7 @@ public class CarColorRandomizer : MonoBehaviour
 
         for (int i = 0; i < uvs.Length; i++)
         {
-            uvs[i].y += RandomU;
+            uvs[i].y += randomV;
         }
 
         meshFilter.mesh.uv = uvs;

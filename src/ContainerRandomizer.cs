@@ -4,7 +4,7 @@ public class ContainerRandomizer : MonoBehaviour
 {
     void Awake()
     {
-        float RandomU = 0;
+        float randomV = 0;
 
         MeshFilter[] meshFilters = GetComponentsInChildren<MeshFilter>();
         for (int i = 0; i < meshFilters.Length; i++)
@@ -12,13 +12,13 @@ public class ContainerRandomizer : MonoBehaviour
             // Mesh 1 keeps the offset picked for mesh 0, so those two always share a colour; the
             // others pick a step of 1/6, from 0 to 1.
             if(i != 1)
-                RandomU = Random.Range(0, 7) / 6.0f;
+                randomV = Random.Range(0, 7) / 6.0f;
 
             Vector2[] uvs = meshFilters[i].mesh.uv;
 
             for (int j = 0; j < uvs.Length; j++)
             {
-                uvs[j].y += RandomU;
+                uvs[j].y += randomV;
             }
 
             meshFilters[i].mesh.uv = uvs;

@@ -38,9 +38,9 @@ public class SetCanvasBounds : MonoBehaviour
         Rect safeArea = Screen.safeArea;
         // Widens the safe area by a quarter of its left inset on each side, e.g. an inset of 80
         // grows it by 20 px left and right.
-        float wPercent = safeArea.xMin / 4;
-        safeArea.xMin -= wPercent;
-        safeArea.xMax += wPercent;
+        float extraWidth = safeArea.xMin / 4;
+        safeArea.xMin -= extraWidth;
+        safeArea.xMax += extraWidth;
         if (safeArea != lastSafeArea)
         {
             ApplySafeArea(safeArea);
